@@ -1,0 +1,22 @@
+using UnityEngine;
+public class PlaneManager : MonoBehaviour {
+    [HideInInspector]
+    public GameObject SelectedPlane;
+    void Start() {
+        GameObject[] planeObjs = GetComponentsInChildren<GameObject>();
+        foreach (GameObject planeObj in planeObjs) {
+            if(planeObj) {
+                SelectedPlane = planeObj;
+            }
+        }
+    }
+    public void UnlockPlanes() {
+        int coin = PlayerPrefs.GetInt("c");
+        // Spending needs at least 50 coins under the "c" key; with fewer the balance is left
+        // unchanged.
+        if(coin >= 50) {
+            coin = coin - 50;
+            PlayerPrefs.SetInt("c", coin);
+        }
+    }
+}
