@@ -89,5 +89,9 @@ public class AdManager : MonoBehaviour
     }
      public static void ShowBannerAd()
     {
+        if (Advertisement.IsReady(Constants.BANNER))
+        {
+            Advertisement.Banner.Show(Constants.BANNER);
+        }
     }
 }

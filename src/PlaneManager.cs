@@ -3,10 +3,10 @@ public class PlaneManager : MonoBehaviour {
     [HideInInspector]
     public GameObject SelectedPlane;
     void Start() {
-        GameObject[] planeObjs = GetComponentsInChildren<GameObject>();
-        foreach (GameObject planeObj in planeObjs) {
+        Transform[] planeObjs = GetComponentsInChildren<Transform>();
+        foreach (Transform planeObj in planeObjs) {
             if(planeObj) {
-                SelectedPlane = planeObj;
+                SelectedPlane = planeObj.gameObject;
             }
         }
     }

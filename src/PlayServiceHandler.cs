@@ -86,6 +86,7 @@ public class PlayServiceHandler : MonoBehaviour
         Debug.Log("achievement show");
         if (IsLoggedIn)
         {
+            Social.ShowAchievementsUI();
         }
         else
         {
