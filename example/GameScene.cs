@@ -156,7 +156,7 @@ public static class GameScene
         var stick = New(name, analog, false, x: x, y: 200, ui: true);
         ((RectTransform)stick.transform).sizeDelta = new Vector2(300, 300);
         stick.AddComponent<Image>().sprite = Art("stickBackground");
-        New("Knob", stick, x: x, y: 200, ui: true).AddComponent<Image>().sprite = Art("stickKnob");
+        New(name + "Knob", stick, x: x, y: 200, ui: true).AddComponent<Image>().sprite = Art("stickKnob");
         return stick.AddComponent<T>();
     }
 

@@ -40,6 +40,7 @@ namespace UnityEngine
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             if (signedIn && (!boards.TryGetValue(board, out var best) || score > best)) boards[board] = score;
+            Debug.Log("Score " + score + " reported to " + board + (signedIn ? "" : ": not signed in"));
             callback(signedIn);
         }
 
