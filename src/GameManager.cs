@@ -194,14 +194,15 @@ public class GameManager : MonoBehaviour
 
     
     /// <summary>
-    /// Resets the clock from _secondFloat and clears kills and leftover objects tagged with the
-    /// coin tag or "Finish".
+    /// Resets the clock to 0 and clears kills and leftover objects tagged with the coin tag or
+    /// "Finish".
     /// </summary>
     public void Retry()
     {
         AdManager.GetInstance().fillValue = 100;
         
         adShown = false;
+        _secondFloat = 0;
         _second = (int)_secondFloat;
         _previousSecond = 0;
         Timer.text = SecondsToMinutesString(_second);
@@ -274,11 +275,12 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends a run. TotalScore runs before CheckADState so that the high score is already saved when
-    /// the ad state is checked.
+    /// Ends a run. TotalScore runs first so that the high score is already saved when it is shown,
+    /// reported to the leaderboard and used by CheckADState.
     /// </summary>
     public void End()
     {
+        TotalScore();
         var score = PlayerPrefs.GetInt("HighScore", 0);
         Highscore.text = score.ToString();
         
@@ -291,7 +293,6 @@ public class GameManager : MonoBehaviour
         // MonoBehaviour's object does not stop its Invoke calls.
         EnemyManagerScript.GetInstance().Cancel_Invoke();
         EnemyManager.SetActive(false);
-        TotalScore();
         AdManager.GetInstance().CheckADState();
     }
     public void Setting()

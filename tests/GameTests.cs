@@ -264,9 +264,12 @@ public class GameTests
         Assert.Equal("4", TextOf("YourScore"));
         Assert.Equal("4", TextOf("EndHighScore"));
         Assert.Equal(4, PlayerPrefs.GetInt("HighScore"));
+        Assert.Contains("Score 4 reported to YOUR_LEADERBOARD_ID", output.ToString());
         var missiles = Clones("Missile").Length;
         Run("wait 4");
         Assert.True(Clones("Missile").Length <= missiles);
+        Run("click GameManager Retry");
+        Assert.Equal("00:00", TextOf("Timer"));
     }
 
     [Fact]
