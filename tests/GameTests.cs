@@ -200,7 +200,10 @@ public class GameTests
     {
         Launch("click GameManager StartGame");
         var pair = new[] { Spawn(Missile, new Vector3(50, 50, 0)), Spawn(Missile, new Vector3(50, 50.5f, 0)) };
+        var newer = Spawn(Missile, new Vector3(-50, -50, 0));
         Run("wait 0.1");
+        Assert.Contains(pair, m => m.GetComponent<AudioSource>().isPlaying);
+        Assert.False(newer.GetComponent<AudioSource>().isPlaying);
         Assert.Equal("1", TextOf("Kills"));
         Assert.Single(Clones("Coin"));
         Assert.Single(Clones("Fire"));

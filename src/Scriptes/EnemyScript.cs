@@ -15,7 +15,7 @@ namespace Scriptes
 
 
         public AudioClip blastSound;
-        public static AudioSource missileSound;
+        public AudioSource missileSound;
        
 
         private Transform _target;
