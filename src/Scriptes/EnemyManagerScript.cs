@@ -45,10 +45,8 @@ namespace Scriptes
                 _clone = Missiles[Random.Range(0, 3)];
 
 
-                    // Once _verticallyInside is true it is never set back to false, so later
-                    // spawns always use the side edges.
-                    if (Random.Range(0, 2) == 1)
-                        _verticallyInside = true;
+                    // Each spawn picks the side edges or the top and bottom edges at random.
+                    _verticallyInside = Random.Range(0, 2) == 1;
 
                     Vector2 generatorPosition;
                     if (_verticallyInside)
@@ -77,7 +75,7 @@ namespace Scriptes
                     _clone.transform.position = generatorPosition;      
 
                 
-                Instantiate(_clone);
+                _clone = Instantiate(_clone);
                 _clone.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             }
         }
