@@ -54,7 +54,7 @@ public class AdManager : MonoBehaviour
             running = true;
             // The continue offer needs three things: no ad shown yet this round, more than 20
             // seconds played, and a score of at least half the saved high score.
-            if (!GameManager.GetInstance().adShown && (time > 20) && (GameManager.GetInstance().scoreTest >= (PlayerPrefs.GetInt(Constants.HighSocre) / 2)))
+            if (!GameManager.GetInstance().adShown && (time > 20) && (GameManager.GetInstance().scoreTest >= (PlayerPrefs.GetInt(Constants.HighScore) / 2)))
             {
                 adsArea.SetActive(true);
                 retryArea.SetActive(false);

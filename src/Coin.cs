@@ -53,9 +53,9 @@ public class Coin : MonoBehaviour
         }
 
         // Runs every frame so that hazards spawned after this coin also pass through it.
-        foreach (GameObject playerTag in GameObject.FindGameObjectsWithTag("Finish"))
+        foreach (GameObject missile in GameObject.FindGameObjectsWithTag("Finish"))
         {
-            Physics2D.IgnoreCollision(playerTag.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+            Physics2D.IgnoreCollision(missile.GetComponent<Collider2D>(), GetComponent<Collider2D>());
         }
     }
 }

@@ -7,7 +7,7 @@ public static class Constants
     public const string NORMALVIDEO = "video";
     public const string REWARDEDVIDEO = "rewardedVideo";
     public const string BANNER = "banner";
-    public const string HighSocre = "HighScore";
+    public const string HighScore = "HighScore";
     public const string Music = "Music";
     public const string coin = "c";
     public const string money = "Money";

@@ -78,11 +78,11 @@ public class GameManager : MonoBehaviour
 
     public GameObject SettingPanel;
     public GameObject aboutPanel;
-    int _a;
+    int _controlMode;
     public GameObject[] Planebuc;
     public GameObject[] AnalogArr;
 
-    int _j;
+    int _planeIndex;
     
     void Start()
     {
@@ -92,7 +92,7 @@ public class GameManager : MonoBehaviour
         Application.targetFrameRate = 60;
         adShown = false;
         // Shown in the menu before a run starts. StartGame hides it again.
-        highScoreTxt.text = PlayerPrefs.GetInt(Constants.HighSocre).ToString();
+        highScoreTxt.text = PlayerPrefs.GetInt(Constants.HighScore).ToString();
         var gameOpenOnce = PlayerPrefs.GetInt(Constants.GameOpenOnce);
         // On a first launch the key is missing and reads as 0, so the player gets 100 starting
         // coins exactly once.
@@ -106,17 +106,17 @@ public class GameManager : MonoBehaviour
 
         Time.timeScale = 1;
         money = PlayerPrefs.GetInt(Constants.money);
-        var j = PlayerPrefs.GetInt("_p");
+        var selected = PlayerPrefs.GetInt("_p");
 
         // Shows only the plane saved under "_p". The "bool"+i flag decides whether that plane
         // offers Play (bought) or Buy.
         for (int i = 0; i < Planebuc.Length; i++)
         {
-            Planebuc[i].SetActive(i == j);
+            Planebuc[i].SetActive(i == selected);
             if (Planebuc[i].activeInHierarchy)
             {
-                var isLock = PlayerPrefs.GetInt("bool" + i);
-                if (isLock == 1)
+                var isBought = PlayerPrefs.GetInt("bool" + i);
+                if (isBought == 1)
                 {
                     play.gameObject.SetActive(true);
                     buy.gameObject.SetActive(false);
@@ -213,15 +213,15 @@ public class GameManager : MonoBehaviour
         Plane.transform.eulerAngles = new Vector3(0, 0, 0);
         Endgame.SetActive(false);
         Time.timeScale = 1;
-        GameObject[] cloneEnemies = GameObject.FindGameObjectsWithTag(Constants.coinTag);
-        foreach (GameObject clone in cloneEnemies)
+        GameObject[] coins = GameObject.FindGameObjectsWithTag(Constants.coinTag);
+        foreach (GameObject clone in coins)
         {
             Destroy(clone);
         }
         SoundManager.getInstance().CheckSound();
         
-        GameObject[] cloneEnemies1 = GameObject.FindGameObjectsWithTag("Finish");
-        foreach (GameObject clone in cloneEnemies1)
+        GameObject[] missiles = GameObject.FindGameObjectsWithTag("Finish");
+        foreach (GameObject clone in missiles)
         {
             Destroy(clone);
         }
@@ -310,16 +310,16 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void AnalogSetting()
     {
-        _a = PlayerPrefs.GetInt("_al");
-        if (_a == 1)
+        _controlMode = PlayerPrefs.GetInt("_al");
+        if (_controlMode == 1)
         {
-            _a = 0;
+            _controlMode = 0;
             PlayerPrefs.SetInt("_al", 0);
             controlBtn.image.sprite = fixedCtrl;
         }
-        else if (_a == 0)
+        else if (_controlMode == 0)
         { 
-            _a = 1;
+            _controlMode = 1;
             PlayerPrefs.SetInt("_al", 1);
             controlBtn.image.sprite = hoverCtrl;
         }
@@ -395,9 +395,9 @@ public class GameManager : MonoBehaviour
         scoreTest = _totalScore;
         YourScore.text = _totalScore.ToString();
         
-        if (_totalScore > PlayerPrefs.GetInt(Constants.HighSocre, 0))
+        if (_totalScore > PlayerPrefs.GetInt(Constants.HighScore, 0))
         {
-            PlayerPrefs.SetInt(Constants.HighSocre, _totalScore);
+            PlayerPrefs.SetInt(Constants.HighScore, _totalScore);
             Highscore.text = _totalScore.ToString();
         }
     }
@@ -409,27 +409,27 @@ public class GameManager : MonoBehaviour
     public void Next()
     {
         SoundManager.getInstance().ButtonSound();
-        _j = PlayerPrefs.GetInt("_p");
-        _j = _j + 1;
+        _planeIndex = PlayerPrefs.GetInt("_p");
+        _planeIndex = _planeIndex + 1;
          // Loops and indexes assume exactly 10 planes, whatever Planebuc.Length is.
-         if(_j < 10)
+         if(_planeIndex < 10)
         {           
             for (int i = 0; i < 10; i++)
             {
                 
-                if (i > _j)
+                if (i > _planeIndex)
                 {
                     Planebuc[i].SetActive(false);
                     
                 }
-                else if(i < _j)
+                else if(i < _planeIndex)
                 {
                     Planebuc[i].SetActive(false);
                 }
-                else if (i == _j)
+                else if (i == _planeIndex)
                 {
                     
-                    if (_j == 0)
+                    if (_planeIndex == 0)
                     {
                         play.gameObject.SetActive(true);
                         buy.gameObject.SetActive(false);
@@ -480,27 +480,27 @@ public class GameManager : MonoBehaviour
     public void Previous()
     {
         SoundManager.getInstance().ButtonSound();
-        _j = PlayerPrefs.GetInt("_p");
-        _j = _j - 1;
-        if(_j >= 0)
+        _planeIndex = PlayerPrefs.GetInt("_p");
+        _planeIndex = _planeIndex - 1;
+        if(_planeIndex >= 0)
         {
             for (int i = 9; i >= 0; i--)
             {
-                if(i > _j)
+                if(i > _planeIndex)
                 {
                     Planebuc[i].SetActive(false);
                     
                 }
-                else if(i < _j)
+                else if(i < _planeIndex)
                 {
                     Planebuc[i].SetActive(false);
                    
                 }
-                else if (i == _j)
+                else if (i == _planeIndex)
                 {
                     Planebuc[i].SetActive(true);
                    
-                    if (_j == 0)
+                    if (_planeIndex == 0)
                     {
 
                         play.gameObject.SetActive(true);
@@ -526,7 +526,7 @@ public class GameManager : MonoBehaviour
 
                     PlayerPrefs.SetInt("_p", i);
                     PlayerPrefs.SetInt("Money", prevMoney);
-                    if (_j >= 1)
+                    if (_planeIndex >= 1)
                     {
 
                         Planebuc[i - 1].transform.position = Planebuc[i].transform.position;
@@ -687,8 +687,8 @@ public class GameManager : MonoBehaviour
         Analog.SetActive(true);
         Pause.SetActive(true);
         Time.timeScale = 1;
-        GameObject[] cloneEnemies = GameObject.FindGameObjectsWithTag(Constants.coinTag);
-        foreach (GameObject clone in cloneEnemies)
+        GameObject[] coins = GameObject.FindGameObjectsWithTag(Constants.coinTag);
+        foreach (GameObject clone in coins)
         {
             Destroy(clone);
         }

@@ -127,7 +127,7 @@ public class PlayServiceHandler : MonoBehaviour
 
     public void showLeaderBoardUI()
     {
-        int store = PlayerPrefs.GetInt(Constants.HighSocre, 0);
+        int store = PlayerPrefs.GetInt(Constants.HighScore, 0);
 
         Debug.Log("leaderboard show");
 

@@ -9,7 +9,7 @@ public class PlayerScript : MonoBehaviour
     private Rigidbody2D rb;
     public float Speed;
     public float rotateSpeed;
-    private  Vector2 aVel;
+    private Vector2 inputDirection;
     public Joystick joystick;
     public JoystickFixed joystickfixed;
     public GameObject endScreen;
@@ -48,7 +48,7 @@ public class PlayerScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        PoolInput();
+        PollInput();
         
     }   
 
@@ -57,7 +57,7 @@ public class PlayerScript : MonoBehaviour
         // The z of the cross product gives which way to turn, and it shrinks to zero when the
         // craft faces the stick or the stick is idle. It is negated so the craft turns toward the
         // stick.
-        float rotationAmount = Vector3.Cross(aVel, transform.up).z;
+        float rotationAmount = Vector3.Cross(inputDirection, transform.up).z;
      rb.angularVelocity = -rotationAmount * rotateSpeed;
        
         // Velocity is overwritten every physics step, so the craft never stops or drifts, whatever
@@ -67,7 +67,7 @@ public class PlayerScript : MonoBehaviour
 
  
 
-    void PoolInput()
+    void PollInput()
     {
         Vector3 direction = Vector3.zero;
         // Analog[1] wins when both are active. With neither active the direction stays zero and
@@ -86,10 +86,10 @@ public class PlayerScript : MonoBehaviour
 
         if (direction.magnitude > 1)
         {
-            aVel = direction;
+            inputDirection = direction;
         }
 
-        aVel = direction;
+        inputDirection = direction;
     }
 
     public AudioSource blastSound;

@@ -20,7 +20,7 @@ public class SoundManager : MonoBehaviour
     }
 
     public Button SoundButton;
-    private bool soundCheck = false;
+    private bool soundOn = false;
     public Sprite musicOn;
     public Sprite musicOff;
     public AudioSource left;
@@ -34,9 +34,9 @@ public class SoundManager : MonoBehaviour
 
     public void SoundHandle()
     {
-        // soundCheck true means sound on. Each call flips it and saves the new state.
-        soundCheck = !soundCheck;
-        if (!soundCheck)
+        // Each call flips soundOn and saves the new state.
+        soundOn = !soundOn;
+        if (!soundOn)
         {
             PlayerPrefs.SetInt(Constants.Music, 1);
             SoundButton.image.sprite = musicOff;
@@ -57,13 +57,13 @@ public class SoundManager : MonoBehaviour
         // Any stored value other than 0 or 1 leaves the button and the music as set in the scene.
         if (PlayerPrefs.GetInt(Constants.Music) == 1)
         {
-            soundCheck = false;
+            soundOn = false;
             SoundButton.image.sprite = musicOff;
             bgSound.SetActive(false);
         }
         else if (PlayerPrefs.GetInt(Constants.Music) == 0)
         {
-            soundCheck = true;
+            soundOn = true;
             SoundButton.image.sprite = musicOn;
             bgSound.SetActive(true);
         }

@@ -283,7 +283,7 @@ public class GameTests
         Run("click GameManager StartGame", "wait 1");
         Crash();
         Assert.Equal("50", TextOf("EndHighScore"));
-        Assert.Equal(50, PlayerPrefs.GetInt(Constants.HighSocre));
+        Assert.Equal(50, PlayerPrefs.GetInt(Constants.HighScore));
         Assert.Contains("Score 50 reported to YOUR_LEADERBOARD_ID", output.ToString());
     }
 

@@ -19,10 +19,10 @@ namespace Scriptes
        
 
         private Transform _target;
-        private Transform _dtarget;
-        private Transform _starget;
+        private Transform _dummyTarget;
+        private Transform _currentTarget;
         
-        private Rigidbody2D _rb1;
+        private Rigidbody2D _rb;
         GameObject _coin;
         public float RotateSpeed = 300.0f;
         public float Speed = 11.0f;
@@ -31,30 +31,30 @@ namespace Scriptes
 
         void Start()
         {
-            _rb1 = GetComponent<Rigidbody2D>();
+            _rb = GetComponent<Rigidbody2D>();
             if(GameObject.FindGameObjectWithTag(Constants.Player)){
                 _target = FindObjectOfType<PlayerScript>().transform;
             }
             missileSound = GetComponent<AudioSource>();
-            _dtarget = GameObject.FindGameObjectWithTag("dummy").transform;
+            _dummyTarget = GameObject.FindGameObjectWithTag("dummy").transform;
         }
         void FixedUpdate()
 
         {
             if(GameObject.FindGameObjectWithTag(Constants.Player)){
-                _starget = _target;
+                _currentTarget = _target;
             }else{                
-                _starget = _dtarget;
+                _currentTarget = _dummyTarget;
             }
-            var am = (Vector2) _starget.position - _rb1.position;
-            am.Normalize();
+            var direction = (Vector2) _currentTarget.position - _rb.position;
+            direction.Normalize();
             // The z part of the cross product gives which way to turn; multiplying by -RotateSpeed
             // turns the nose toward the target.
-            var ar = Vector3.Cross(am, transform.up).z;
-            _rb1.angularVelocity = -ar * RotateSpeed;
+            var rotateAmount = Vector3.Cross(direction, transform.up).z;
+            _rb.angularVelocity = -rotateAmount * RotateSpeed;
             // Speed is constant along the nose direction, so the missile curves toward its target
             // rather than flying straight at it.
-            _rb1.velocity = transform.up * Speed;
+            _rb.velocity = transform.up * Speed;
 
         }
         

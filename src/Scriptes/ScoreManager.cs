@@ -15,7 +15,7 @@ namespace Scriptes
 
         void Update()
         {
-            Highscore.text = PlayerPrefs.GetInt(Constants.HighSocre, 0).ToString();
+            Highscore.text = PlayerPrefs.GetInt(Constants.HighScore, 0).ToString();
         }
 
         /// <summary>
@@ -38,9 +38,9 @@ namespace Scriptes
             }
 
             Score.text = clock.ToString();
-            if (clock > PlayerPrefs.GetInt(Constants.HighSocre, 0))
+            if (clock > PlayerPrefs.GetInt(Constants.HighScore, 0))
             {
-                PlayerPrefs.SetInt(Constants.HighSocre, clock);
+                PlayerPrefs.SetInt(Constants.HighScore, clock);
                 Highscore.text = clock.ToString();
             }
             
