@@ -32,7 +32,7 @@ public class AdManager : MonoBehaviour
     void FixedUpdate()
     {
         if(GameManager.startTime){
-            time = time + 1 * Time.deltaTime;
+            time = time + Time.deltaTime;
         }
         // The bar only drains while the ads panel is visible and CheckADState has set running.
         if(adsArea.activeInHierarchy && running){

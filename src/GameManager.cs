@@ -345,12 +345,11 @@ public class GameManager : MonoBehaviour
         if (_second > _previousSecond)
         {
             _previousSecond = _second;
-            int second = _previousSecond;
-            Timer.text = (SecondsToMinutesString(second));
+            Timer.text = SecondsToMinutesString(_previousSecond);
             if(_previousSecond > PlayerPrefs.GetInt("besttime", 0))
             {
                 PlayerPrefs.SetInt("besttime", _previousSecond);    
-                timeScoreTxt.text = "BEST " + SecondsToMinutesString(second);
+                timeScoreTxt.text = "BEST " + SecondsToMinutesString(_previousSecond);
             }
         }
     }
@@ -433,7 +432,7 @@ public class GameManager : MonoBehaviour
                     {
                         play.gameObject.SetActive(true);
                         buy.gameObject.SetActive(false);
-                        money = 0 * 1;
+                        money = 0;
                         prevMoney = money;
                     }
                     else if (PlayerPrefs.GetInt("bool" + i) == 1)
@@ -505,7 +504,7 @@ public class GameManager : MonoBehaviour
 
                         play.gameObject.SetActive(true);
                         buy.gameObject.SetActive(false);
-                        money = 0 * 1;
+                        money = 0;
                         prevMoney = money;
                     }
                     else if (PlayerPrefs.GetInt("bool" + i) == 1)
@@ -552,15 +551,13 @@ public class GameManager : MonoBehaviour
         var coin = PlayerPrefs.GetInt(Constants.coin);
         if (buyButton.activeInHierarchy)
         {
-            var value = (planeMoney.text).ToString();
-
-            int value_int = int.Parse(value);
-            if(coin >= value_int)
+            int price = int.Parse(planeMoney.text);
+            if(coin >= price)
             {
                 play.gameObject.SetActive(true);
                 buy.gameObject.SetActive(false);
-                coin = coin - value_int;
-                _coinCount = _coinCount - value_int;
+                coin = coin - price;
+                _coinCount = _coinCount - price;
                 
                 CoinCount.text = coin.ToString();
                 PlayerPrefs.SetInt(Constants.coin, coin);

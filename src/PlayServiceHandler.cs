@@ -127,8 +127,6 @@ public class PlayServiceHandler : MonoBehaviour
 
     public void showLeaderBoardUI()
     {
-        int store = PlayerPrefs.GetInt(Constants.HighScore, 0);
-
         Debug.Log("leaderboard show");
 
         // When signed out, the tap restarts init and sign-in instead, and the leaderboard is not

@@ -29,7 +29,7 @@ namespace Scriptes
                 {
                     // Childs must hold at least nine tiles, read row by row; _arr[0, x] is the top
                     // row and _arr[x, 0] the left column.
-                    _arr[i, j] = Childs[index].gameObject;
+                    _arr[i, j] = Childs[index];
                     index++;
                 }
             }
@@ -53,8 +53,8 @@ namespace Scriptes
             // The shift happens after the rotation, so it acts on the tiles now stored in row 0.
             for (var i = 0; i < 3; i++)
             {
-                var position = _arr[0, i].gameObject.transform.position;
-                _arr[0, i].gameObject.transform.position = new Vector2(position.x, position.y + BgScale);
+                var position = _arr[0, i].transform.position;
+                _arr[0, i].transform.position = new Vector2(position.x, position.y + BgScale);
             }
         }
 
@@ -71,8 +71,8 @@ namespace Scriptes
 
             for (var i = 0; i < 3; i++)
             {
-                var position = _arr[2, i].gameObject.transform.position;
-                _arr[2, i].gameObject.transform.position = new Vector2(position.x, position.y - BgScale);
+                var position = _arr[2, i].transform.position;
+                _arr[2, i].transform.position = new Vector2(position.x, position.y - BgScale);
             }
         }
 
@@ -93,8 +93,8 @@ namespace Scriptes
 
             for (var i = 0; i < 3; i++)
             {
-                var position = _arr[i, 2].gameObject.transform.position;
-                _arr[i, 2].gameObject.transform.position = new Vector2(position.x + BgScale, position.y);
+                var position = _arr[i, 2].transform.position;
+                _arr[i, 2].transform.position = new Vector2(position.x + BgScale, position.y);
             }
         }
 
@@ -111,8 +111,8 @@ namespace Scriptes
 
             for (var i = 0; i < 3; i++)
             {
-                var position = _arr[i, 0].gameObject.transform.position;
-                _arr[i, 0].gameObject.transform.position = new Vector2(position.x - BgScale, position.y);
+                var position = _arr[i, 0].transform.position;
+                _arr[i, 0].transform.position = new Vector2(position.x - BgScale, position.y);
             }
         }
     }

@@ -30,7 +30,7 @@ namespace Scriptes
             {
                 for (int j = 0; j < 3; j++)
                 {
-                    _arr[i, j] = Childs[k].gameObject;
+                    _arr[i, j] = Childs[k];
                     k++;
                 }
             }
@@ -53,8 +53,8 @@ namespace Scriptes
 
             for(int i = 0; i < 3; i++)
             {
-                var pos = _arr[0, i].gameObject.transform.position;
-                _arr[0, i].gameObject.transform.position = new Vector2(pos.x, pos.y + BgScale);
+                var pos = _arr[0, i].transform.position;
+                _arr[0, i].transform.position = new Vector2(pos.x, pos.y + BgScale);
 
             }
 
@@ -75,8 +75,8 @@ namespace Scriptes
             }
             for (int i = 0; i < 3; i++)
             {
-                var pos = _arr[2, i].gameObject.transform.position;
-                _arr[2, i].gameObject.transform.position = new Vector2(pos.x, pos.y - BgScale);
+                var pos = _arr[2, i].transform.position;
+                _arr[2, i].transform.position = new Vector2(pos.x, pos.y - BgScale);
             }
         }
 
@@ -96,8 +96,8 @@ namespace Scriptes
 
             for (int i = 0; i < 3; i++)
             {
-                var pos = _arr[i, 2].gameObject.transform.position;
-                _arr[i, 2].gameObject.transform.position = new Vector2(pos.x + BgScale, pos.y);
+                var pos = _arr[i, 2].transform.position;
+                _arr[i, 2].transform.position = new Vector2(pos.x + BgScale, pos.y);
             }
         }
 
@@ -117,8 +117,8 @@ namespace Scriptes
 
             for (int i = 0; i < 3; i++)
             {
-                var pos = _arr[i, 0].gameObject.transform.position;
-                _arr[i, 0].gameObject.transform.position = new Vector2(pos.x - BgScale, pos.y);
+                var pos = _arr[i, 0].transform.position;
+                _arr[i, 0].transform.position = new Vector2(pos.x - BgScale, pos.y);
             }
         }
     }
