@@ -19,7 +19,7 @@ public class Coin : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag(Constants.Player))
         {
             _move = true;
             GameManager.GetInstance().CoinCounter();
@@ -53,7 +53,7 @@ public class Coin : MonoBehaviour
         }
 
         // Runs every frame so that hazards spawned after this coin also pass through it.
-        foreach (GameObject missile in GameObject.FindGameObjectsWithTag("Finish"))
+        foreach (GameObject missile in GameObject.FindGameObjectsWithTag(Constants.Finish))
         {
             Physics2D.IgnoreCollision(missile.GetComponent<Collider2D>(), GetComponent<Collider2D>());
         }

@@ -6,9 +6,9 @@ public class CoinCounter : MonoBehaviour
 {
     void LateUpdate()
     {
-        if (GameObject.FindGameObjectWithTag("Player"))
+        if (GameObject.FindGameObjectWithTag(Constants.Player))
         {
-            Vector3 pos = GameObject.FindGameObjectWithTag("Player").transform.position;
+            Vector3 pos = GameObject.FindGameObjectWithTag(Constants.Player).transform.position;
 
             // Sits 7 units right and 16 up from the player. It runs in LateUpdate so it follows
             // the player's position for this frame. With no Player it stays where it is.

@@ -1,6 +1,5 @@
 /// <summary>
 /// Names that the scripts share: PlayerPrefs keys, tags, object names, ad placements and formats.
-/// A key that other code also writes as a literal holds that same literal.
 /// </summary>
 public static class Constants
 {

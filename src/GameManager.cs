@@ -220,7 +220,7 @@ public class GameManager : MonoBehaviour
         }
         SoundManager.getInstance().CheckSound();
         
-        GameObject[] missiles = GameObject.FindGameObjectsWithTag("Finish");
+        GameObject[] missiles = GameObject.FindGameObjectsWithTag(Constants.Finish);
         foreach (GameObject clone in missiles)
         {
             Destroy(clone);
@@ -281,7 +281,7 @@ public class GameManager : MonoBehaviour
     public void End()
     {
         TotalScore();
-        var score = PlayerPrefs.GetInt("HighScore", 0);
+        var score = PlayerPrefs.GetInt(Constants.HighScore, 0);
         Highscore.text = score.ToString();
         
         PlayServiceHandler.addScoreToLeaderBoard("YOUR_LEADERBOARD_ID", score);
@@ -382,7 +382,7 @@ public class GameManager : MonoBehaviour
     {
         _coinCount = _coinCount + 1;
         CoinCount.text = _coinCount.ToString();
-        PlayerPrefs.SetInt("c", _coinCount);
+        PlayerPrefs.SetInt(Constants.coin, _coinCount);
     }
 
     /// <summary>
@@ -453,7 +453,7 @@ public class GameManager : MonoBehaviour
 
                     Planebuc[i].SetActive(true);
                     PlayerPrefs.SetInt("_p", i);
-                    PlayerPrefs.SetInt("Money", prevMoney);
+                    PlayerPrefs.SetInt(Constants.money, prevMoney);
                     if(i < 9)
                     {
                         // Moves the next plane to this one's spot so the following step shows it
@@ -524,7 +524,7 @@ public class GameManager : MonoBehaviour
                     }
 
                     PlayerPrefs.SetInt("_p", i);
-                    PlayerPrefs.SetInt("Money", prevMoney);
+                    PlayerPrefs.SetInt(Constants.money, prevMoney);
                     if (_planeIndex >= 1)
                     {
 

@@ -11,12 +11,12 @@ public class PlaneManager : MonoBehaviour {
         }
     }
     public void UnlockPlanes() {
-        int coin = PlayerPrefs.GetInt("c");
-        // Spending needs at least 50 coins under the "c" key; with fewer the balance is left
+        int coin = PlayerPrefs.GetInt(Constants.coin);
+        // Spending needs at least 50 coins under the coin key; with fewer the balance is left
         // unchanged.
         if(coin >= 50) {
             coin = coin - 50;
-            PlayerPrefs.SetInt("c", coin);
+            PlayerPrefs.SetInt(Constants.coin, coin);
         }
     }
 }
