@@ -141,7 +141,7 @@ public class PlayServiceHandler : MonoBehaviour
         }
     }
 
-    void retriveHighScore()
+    void retrieveHighScore()
     {
     }
 }
